@@ -27,6 +27,7 @@ namespace Symefen.Media.WaveInfo
 			Tags.Rating = WAV.GetFrameValue(WaveTags.eFrames.Rating);
 
 			Tags.Miliseconds = WAV.FormatInfo.Miliseconds;
+			Tags.Time = string.Format("{0}:{1:00}", Tags.Miliseconds / 60000, Tags.Miliseconds / 1000 % 60);
 			Tags.Bitrate = WAV.FormatInfo.Bitrate;
 			Tags.BitResolution = WAV.FormatInfo.BitResolution;
 			Tags.Channels = WAV.FormatInfo.Channels;
