@@ -247,6 +247,9 @@ namespace Symefen.Media.WaveInfo
 			{
 				stream.Close();
 			}
+
+			// read the new layout, so that a next save starts from the file as it now stands
+			LoadInfo();
 		}
 
 		public string GetFrameValue(eFrames type)
