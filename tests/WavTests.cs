@@ -95,6 +95,8 @@ public class FileWavTests
 		if (!infoBeforeData)
 			Assert.Equal(length, chunks.Last().Offset);
 		Assert.Equal(Wav.Audio(1000), Wav.Data(path));
+		// the RIFF size covers the whole file
+		Assert.Equal(new FileInfo(path).Length - 8, BitConverter.ToInt32(File.ReadAllBytes(path), 4));
 	}
 }
 

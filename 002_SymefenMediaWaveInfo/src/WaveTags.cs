@@ -238,6 +238,12 @@ namespace Symefen.Media.WaveInfo
 					stream.Write(data, 0, data.Length);
 					stream.Write(postBuf, 0, (int)bytesAfterInfoChunk);
 				}
+
+				// RIFF size: the whole file less "RIFF" and this field
+				byte[] riffSize = new byte[4];
+				FileUtil.Int32ToBytesLE((int)(stream.Length - 8), riffSize, 0);
+				stream.Seek(4, SeekOrigin.Begin);
+				stream.Write(riffSize, 0, 4);
 			}
 			catch(Exception ex)
 			{
@@ -469,6 +475,8 @@ namespace Symefen.Media.WaveInfo
 		{
 			Value = FrameValue;
 			frameID = ID;
+			// an ID that is not in the table matches no eFrames
+			frameType = (WaveTags.eFrames)(-1);
 
 			for(int i = 0; i < WaveTags.InfoFramesID.Length; i ++)
 			{
