@@ -12,7 +12,7 @@ namespace Symefen.Media.WaveInfo
 				int zeroIndex = s.IndexOf('\0');
 
 				if (zeroIndex < s.Length && zeroIndex >= 0)
-					s = s.Substring(0, s.IndexOf('\0'));
+					s = s.Substring(0, zeroIndex);
 			}
 
 			return s;

@@ -171,9 +171,9 @@ namespace Symefen.Media.WaveInfo
 				// "LIST"
 				Array.Copy(Encoding.ASCII.GetBytes("LIST"), data, 4);
 				// Chunk Size
-				FileUtil.Int32ToBytesLE(size - 8, data, 4);
+				FileUtil.Int32ToBytesLE(size - RIFF_Chunk.HEADER_SIZE, data, 4);
 				// "INFO"
-				Array.Copy(Encoding.ASCII.GetBytes("INFO"), 0, data, 8, 4);
+				Array.Copy(Encoding.ASCII.GetBytes("INFO"), 0, data, RIFF_Chunk.HEADER_SIZE, 4);
 
 				byte[] frameBuf;
 				int bufferPos = 12;
@@ -230,7 +230,7 @@ namespace Symefen.Media.WaveInfo
 
 					// resize stream 
 					stream.SetLength(
-						stream.Length - (infoChunk.Size + 8) + 
+						stream.Length - (infoChunk.Size + RIFF_Chunk.HEADER_SIZE) + 
 						data.Length);
 
 					stream.Seek(infoChunk.Offset, SeekOrigin.Begin);
@@ -241,7 +241,7 @@ namespace Symefen.Media.WaveInfo
 
 				// RIFF size: the whole file less "RIFF" and this field
 				byte[] riffSize = new byte[4];
-				FileUtil.Int32ToBytesLE((int)(stream.Length - 8), riffSize, 0);
+				FileUtil.Int32ToBytesLE((int)(stream.Length - RIFF_Chunk.HEADER_SIZE), riffSize, 0);
 				stream.Seek(4, SeekOrigin.Begin);
 				stream.Write(riffSize, 0, 4);
 			}
@@ -409,13 +409,13 @@ namespace Symefen.Media.WaveInfo
 
 				if (chunk.ID == "LIST")
 				{
-					stream.Seek(chunk.Offset + 8, SeekOrigin.Begin);
+					stream.Seek(chunk.Offset + RIFF_Chunk.HEADER_SIZE, SeekOrigin.Begin);
 					stream.Read(buffer, 0, 4);
 
 					if (Encoding.ASCII.GetString(buffer, 0, 4) == "INFO")
 					{
 						infoChunk = chunk;
-						bytesAfterInfoChunk = stream.Length - chunk.Offset - 8 - chunk.Size;
+						bytesAfterInfoChunk = stream.Length - chunk.Offset - RIFF_Chunk.HEADER_SIZE - chunk.Size;
 
 						break;
 					}
@@ -507,14 +507,14 @@ namespace Symefen.Media.WaveInfo
 		{
 			int len = Value.Length + padding.Length;
 
-			byte[] data = new byte[8 + len];
+			byte[] data = new byte[RIFF_Chunk.HEADER_SIZE + len];
 
 			// sub-frame ID
 			Array.Copy(Encoding.ASCII.GetBytes(frameID), data, 4);
 			// Data length
 			FileUtil.Int32ToBytesLE(len, data, 4);
 			// value
-			Array.Copy(Encoding.ASCII.GetBytes(Value + padding), 0, data, 8, len);
+			Array.Copy(Encoding.ASCII.GetBytes(Value + padding), 0, data, RIFF_Chunk.HEADER_SIZE, len);
 
 			return data;
 		}
@@ -554,12 +554,12 @@ namespace Symefen.Media.WaveInfo
 				
 				if (value != null)
 				{
-					if (Decimal.Remainder(Value.Length, 2) == 0.0M)
+					if (Value.Length % 2 == 0)
 						padding = "\x00\x00";
 					else
 						padding = "\x00";
 
-					size = 8 + Value.Length + padding.Length;
+					size = RIFF_Chunk.HEADER_SIZE + Value.Length + padding.Length;
 				}
 				else
 					size = 0;
